@@ -140,8 +140,8 @@ public class PlayerMovement : MonoBehaviour
         if (canMoveRight)
         {
             // (g.y, -g.x) is perpendicular to the gravity vector, so walking follows the planet's
-            // surface; only x is scaled by velocityFactor.
-            Vector2 forceDir = new Vector2(g.y * velocityFactor, -g.x);
+            // surface; both parts are scaled by velocityFactor.
+            Vector2 forceDir = new Vector2(g.y * velocityFactor, -g.x * velocityFactor);
 
             // Negating the tangent moves right; the unnegated tangent below moves left.
             rb.velocity = -forceDir;
@@ -149,7 +149,7 @@ public class PlayerMovement : MonoBehaviour
 
         if (canMoveLeft)
         {
-            Vector2 forceDir = new Vector2(g.y * velocityFactor, -g.x);
+            Vector2 forceDir = new Vector2(g.y * velocityFactor, -g.x * velocityFactor);
 
             rb.velocity = forceDir;
         }
