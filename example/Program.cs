@@ -81,7 +81,7 @@ public static class Program
         return null;
     }
 
-    private static void Frames(int count)
+    public static void Frames(int count)
     {
         for (int i = 0; i < count; i++)
         {

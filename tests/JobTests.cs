@@ -42,7 +42,7 @@ public class JobTests : Play
     {
         Do("send Menu Play");
         Engine.Press(KeyCode.RightArrow);
-        Frames(10);
+        Program.Frames(10);
         Vector2 velocity = Player.rb.velocity;
         Vector2 gravity = Physics2D.gravity;
         Assert.True(velocity.x > 0 && velocity.y < 0, "clockwise from the top of the planet: " + velocity);
@@ -50,7 +50,7 @@ public class JobTests : Play
         Assert.Equal("walk", Player.playerAudio.clip.name);
         Assert.True(Player.playerAudio.isPlaying);
         Engine.Release(KeyCode.RightArrow);
-        Frames(2);
+        Program.Frames(2);
         AssertAt(0, 0, Player.rb.velocity);
     }
 

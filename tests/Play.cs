@@ -25,14 +25,6 @@ public abstract class Play
         }
     }
 
-    protected static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-        {
-            Engine.Frame();
-        }
-    }
-
     protected static T Get<T>(string name) where T : Component
     {
         return Scenes.Find(name).GetComponent<T>();

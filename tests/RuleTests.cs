@@ -47,17 +47,17 @@ public class RuleTests : Play
     {
         Do("send Menu Play");
         FadeManager.Instance.Fade(true, 0.5f);
-        Frames(15);
+        Program.Frames(15);
         Assert.Equal(0.5f, Alpha, 2);
-        Frames(16);
+        Program.Frames(16);
         Assert.Equal(1, Alpha);
         Get<UnityEngine.UI.Image>("Fade").color = new Color(1, 1, 1, 0.3f);
-        Frames(1);
+        Program.Frames(1);
         Assert.Equal(0.3f, Alpha);
         FadeManager.Instance.Fade(false, 0.5f);
-        Frames(15);
+        Program.Frames(15);
         Assert.Equal(0.5f, Alpha, 2);
-        Frames(16);
+        Program.Frames(16);
         Assert.Equal(0, Alpha);
     }
 
@@ -69,7 +69,7 @@ public class RuleTests : Play
         Engine.Press(KeyCode.RightArrow);
         for (int i = 0; i < 70; i++)
         {
-            Frames(1);
+            Program.Frames(1);
             Vector3 player = Position("Player");
             Vector3 camera = Position("Main Camera");
             AssertAt(Mathf.Clamp(player.x, -3, 3), Mathf.Max(player.y, 0), camera);
