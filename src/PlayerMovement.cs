@@ -115,11 +115,9 @@ public class PlayerMovement : MonoBehaviour
         }
         else if (!Input.GetKey(KeyCode.RightArrow) && !Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.RightArrow) && Input.GetKey(KeyCode.LeftArrow))
         {
-            // When no walk key is held, returns early if already idle, which also skips the key-up
-            // checks below.
-            if (dir == 0)
-                return;
-            ChangeDir(EnumCurrentDirection.None);
+            // A player already idle stays so; the key-up checks below still run.
+            if (dir != 0)
+                ChangeDir(EnumCurrentDirection.None);
         }
 
         if (Input.GetKeyUp(KeyCode.RightArrow))
@@ -167,8 +165,8 @@ public class PlayerMovement : MonoBehaviour
             rb.velocity = Vector2.zero;
         }
 
-        // Exact zero vertical speed is treated as landed; on a sideways surface this may not hold.
-        if (rb.velocity.y == 0)
+        // Exact zero speed toward or away from the planet is treated as landed.
+        if (Vector2.Dot(rb.velocity, Physics2D.gravity) == 0)
         {
             isJumping = false;
         }

@@ -52,6 +52,15 @@ public class JobTests : Play
         Engine.Release(KeyCode.RightArrow);
         Program.Frames(2);
         AssertAt(0, 0, Player.rb.velocity);
+        // Both arrows held, then both released in the same frame: the player stops too.
+        Engine.Press(KeyCode.RightArrow);
+        Program.Frames(2);
+        Engine.Press(KeyCode.LeftArrow);
+        Program.Frames(2);
+        Engine.Release(KeyCode.RightArrow);
+        Engine.Release(KeyCode.LeftArrow);
+        Program.Frames(2);
+        AssertAt(0, 0, Player.rb.velocity);
     }
 
     [Fact]
@@ -66,6 +75,11 @@ public class JobTests : Play
         Do("key LeftArrow", "key UpArrow");
         Vector2 velocity = Player.rb.velocity;
         Assert.Equal(10, Math.Sqrt(velocity.x * velocity.x + velocity.y * velocity.y), 3);
+        // With the planet to the side, a jump has no vertical speed but is still in the air.
+        Player.rb.velocity = Vector2.zero;
+        Scenes.Find("Player").transform.position = new Vector3(5, 0, 0);
+        Do("wait 0.05", "key UpArrow", "key UpArrow");
+        AssertAt(10, 0, Player.rb.velocity);
     }
 
     [Fact]
