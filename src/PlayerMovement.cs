@@ -241,7 +241,7 @@ public class PlayerMovement : MonoBehaviour
         // g points from the player to the planet, and its length grows with distance.
         g = currentPlanet.transform.position - playerCollider.transform.position;
         // Only the direction sets global gravity; every Rigidbody2D is pulled toward this planet.
-        Physics2D.gravity = (Vector2)Vector3.Normalize(g);
+        Physics2D.gravity = Vector3.Normalize(g);
 
         // Rotacion
         Vector3 upDown = -g;

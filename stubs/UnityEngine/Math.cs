@@ -35,7 +35,7 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y;
         }
 
-        public static explicit operator Vector2(Vector3 v)
+        public static implicit operator Vector2(Vector3 v)
         {
             return new Vector2(v.x, v.y);
         }
