@@ -57,7 +57,6 @@ public class PlayerMovement : MonoBehaviour
 
     private void OnGUI()
     {
-        float a = angle;
     }
 
     void OnDrawGizmos()
