@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on.
+/// The rules those features rest on.
 /// </summary>
 public class RuleTests : Play
 {

@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test for each job of shared/JOBS.md.
+/// One test for each thing the game does.
 /// </summary>
-public class JobTests : Play
+public class FeatureTests : Play
 {
     [Fact]
     public void MainMenu_PlayLoadsTheLevel_QuitAndGameExitQuit()
