@@ -77,7 +77,7 @@ public class FeatureTests : Play
         Assert.Equal(10, Math.Sqrt(velocity.x * velocity.x + velocity.y * velocity.y), 3);
         // With the planet to the side, a jump has no vertical speed but is still in the air.
         Player.rb.velocity = Vector2.zero;
-        Scenes.Find("Player").transform.position = new Vector3(5, 0, 0);
+        Player.transform.position = new Vector3(5, 0, 0);
         Do("wait 0.05", "key UpArrow", "key UpArrow");
         AssertAt(10, 0, Player.rb.velocity);
     }
